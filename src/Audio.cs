@@ -135,9 +135,9 @@ public class Audio : MonoBehaviour {
 
             if (!MuteScapes)
             {
-                // Soundscapes index 0 is helder, 1 is bewolkt and 2 is storm, so three entries are
+                // Soundscapes index 0 is normaal (clear sky), 1 is bewolkt and 2 is storm, so three entries are
                 // required.
-                if (wolk.Luchtstate == Wolk.lucht.helder)
+                if (wolk.Luchtstate == Wolk.lucht.normaal)
                 {
                     Scapes[0].goalvolume = 1;
                 }
