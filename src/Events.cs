@@ -261,9 +261,11 @@ public class Events : MonoBehaviour
         }
         if(Area.Contains(VissenNode))
         {
+            specials[((int)elem.vissen)] = true;
         }
         if (Area.Contains(ZonNode))
         {
+            specials[((int)elem.zon)] = true;
         }
         if (Area.Contains(WolkNode))
         {
