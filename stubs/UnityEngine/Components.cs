@@ -44,7 +44,6 @@ namespace UnityEngine
         [NonSerialized] Vector3[] points = new Vector3[0];
 
         public int positionCount => points.Length;
-        public Vector3 GetPosition(int index) => points[index];
 
         public void SetVertexCount(int count) => Array.Resize(ref points, count);
 
@@ -59,7 +58,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && (bool)v;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) ? (float)v : 0;
         public IEnumerable<KeyValuePair<string, object>> Parameters => parameters;
     }
 

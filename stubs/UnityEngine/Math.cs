@@ -136,8 +136,6 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
-        public static void InitState(int seed) { generator = new System.Random(seed); }
-
         /// <summary>A number from 0 to 1, both included.</summary>
         public static float value => generator.Next(0, 1000001) / 1000000f;
 
