@@ -50,9 +50,10 @@ public static class Host
                 default: throw new ArgumentException("unknown command " + words[0]);
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException)
+        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException || e is OverflowException || e is TargetInvocationException)
         {
-            Console.WriteLine("error: " + (e is IndexOutOfRangeException ? "missing argument" : e.Message) + " in \"" + line.Trim() + "\"");
+            string why = e is IndexOutOfRangeException ? "missing argument" : e is TargetInvocationException ? e.InnerException.GetType().Name + ": " + e.InnerException.Message : e.Message;
+            Console.WriteLine("error: " + why + " in \"" + line.Trim() + "\"");
         }
         return true;
     }

@@ -81,7 +81,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void Node_DeactivationIsRefusedWhileConnectionsRemain()
+    public void Node_ColourIsHoverThenActivatedThenOwn_AndDeactivationWaitsForConnections()
     {
         Load("scene1");
         Type("drag N5 N1 N7");
@@ -89,6 +89,11 @@ public class RuleTests
         Assert.Equal("Blue", Get<Renderer>("N1").material.name);
         Node("N3").Activate(true);
         Assert.Equal("Blue", Get<Renderer>("N3").material.name);
+        Node("N3").Toggle();
+        Assert.Equal("NodeNeutral", Get<Renderer>("N3").material.name);
+        Node("N3").Hover(true);
+        Node("N3").Toggle();
+        Assert.Equal("Green", Get<Renderer>("N3").material.name);
         Node("N3").Toggle();
         Assert.Equal("NodeNeutral", Get<Renderer>("N3").material.name);
     }

@@ -43,6 +43,11 @@ namespace UnityEngine
         /// <summary>Destroys the loaded scene's objects, builds the scene and wakes its active objects.</summary>
         internal static void Load(int index)
         {
+            if (index < 0 || index >= scenes.Count)
+            {
+                Debug.LogError("Scene " + index + " couldn't be loaded because it is not in the build order.");
+                return;
+            }
             if (inFrame)
             {
                 pendingScene = index;

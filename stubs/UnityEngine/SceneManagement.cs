@@ -14,6 +14,15 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads the scene at the end of the current frame, or at once outside a frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => Engine.Load(sceneBuildIndex);
 
-        public static void LoadScene(string sceneName) => Engine.Load(Engine.scenes.FindIndex(s => s.Key == sceneName));
+        public static void LoadScene(string sceneName)
+        {
+            int index = Engine.scenes.FindIndex(s => s.Key == sceneName);
+            if (index < 0)
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it is not in the build order.");
+                return;
+            }
+            Engine.Load(index);
+        }
     }
 }
