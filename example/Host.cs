@@ -180,7 +180,7 @@ public static class Host
             case Image i:
                 return Invariant($" | image {i.sprite?.name} {(i.enabled ? "on" : "off")} alpha {i.color.a:F2}");
             case UILineRenderer l:
-                return " | UI line " + l.Points.Length + " points, " + l.meshVertices.Count + " vertices";
+                return " | UI line " + l.Points.Length + " points, " + l.meshVertices.Count + " vertices" + (l.meshVertices.Count > 0 ? Invariant($" alpha {l.meshVertices[0].color.a:F2}") : "");
             case AudioSource a:
                 return Invariant($" | sound {a.clip?.name} volume {a.volume:F2}{(a.isPlaying ? " playing" : "")}");
             case AudioListener l:

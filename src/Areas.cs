@@ -40,8 +40,7 @@ public class Areas : MonoBehaviour {
 
 
 
-        // A triangle is found only where two neighbours are adjacent in the node's connection list
-        // and also joined to each other, so the list order decides which triangles are seen.
+        // A triangle is found where any two neighbours of a node are also joined to each other.
         foreach (Node node in AllNodes)
         {
             List<Node> ConnectedNodes = new List<Node>(manager.ConnectedNodes(node));
@@ -52,16 +51,19 @@ public class Areas : MonoBehaviour {
                 //Now easier to find all areas
                 for(int i = 1; i < AmountOfNodes; i++)
                 {
-                    if(manager.ConnectedNodes(ConnectedNodes[i-1]).Contains(ConnectedNodes[i]))
+                    for(int j = 0; j < i; j++)
                     {
-                        // The scratch list is reused, so a copy is stored rather than the list
-                        // itself.
-                        subAreas.Clear();
-                        subAreas.Add(node);
-                        subAreas.Add(ConnectedNodes[i-1]);
-                        subAreas.Add(ConnectedNodes[i]);
+                        if(manager.ConnectedNodes(ConnectedNodes[j]).Contains(ConnectedNodes[i]))
+                        {
+                            // The scratch list is reused, so a copy is stored rather than the list
+                            // itself.
+                            subAreas.Clear();
+                            subAreas.Add(node);
+                            subAreas.Add(ConnectedNodes[j]);
+                            subAreas.Add(ConnectedNodes[i]);
 
-                        PossibleAreas.Add(new List<Node>(subAreas));
+                            PossibleAreas.Add(new List<Node>(subAreas));
+                        }
                     }
                 }
             }

@@ -23,6 +23,7 @@ public class UILineRenderer : Graphic
             quad[1].position = start + side;
             quad[2].position = end + side;
             quad[3].position = end - side;
+            quad[0].color = quad[1].color = quad[2].color = quad[3].color = color;
             vh.AddUIVertexQuad(quad);
         }
     }

@@ -29,7 +29,8 @@ public class JobTests
         UILineRenderer line = One<UILineRenderer>();
         Assert.InRange(line.Points[0].x, 638f, 642f);
         Assert.Equal(12, line.meshVertices.Count);
-        Assert.Equal(line.Points[0].x - line.LineThickness / 2, line.meshVertices[0].x, 3);
+        Assert.Equal(line.Points[0].x - line.LineThickness / 2, line.meshVertices[0].position.x, 3);
+        Assert.Equal(line.color.ToString(), line.meshVertices[0].color.ToString());
     }
 
     [Fact]

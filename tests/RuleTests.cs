@@ -55,6 +55,16 @@ public class RuleTests
     }
 
     [Fact]
+    public void Areas_FindATriangleWhoseCornersHaveOtherLinesBetweenItsSides()
+    {
+        Load("scene1");
+        Type("drag N1 N5", "drag N6 N2", "drag N3 N4");
+        string log = Type("drag N1 N3 N6 N1");
+        Assert.Contains("It has intensity: 3", log);
+        Assert.True(new[] { "N1", "N3", "N6" }.All(n => Node(n).GetGraphicNode().used));
+    }
+
+    [Fact]
     public void UsedFlags_AllElementsOnlyOnceBoomWolkAndBloemenAreUsed()
     {
         Load("scene1");

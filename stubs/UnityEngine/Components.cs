@@ -153,6 +153,7 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
+        public Color color;
     }
 
     public struct Ray

@@ -6,10 +6,10 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        [System.NonSerialized] List<Vector3> vertices = new List<Vector3>();
+        [System.NonSerialized] List<UIVertex> vertices = new List<UIVertex>();
 
         /// <summary>The corners of the mesh built at the last SetVerticesDirty, four to a quad.</summary>
-        public IReadOnlyList<Vector3> meshVertices => vertices;
+        public IReadOnlyList<UIVertex> meshVertices => vertices;
 
         public void SetVerticesDirty()
         {
@@ -28,17 +28,11 @@ namespace UnityEngine.UI
 
     public class VertexHelper
     {
-        internal List<Vector3> vertices = new List<Vector3>();
+        internal List<UIVertex> vertices = new List<UIVertex>();
 
         public void Clear() => vertices.Clear();
 
         /// <summary>Adds a quad of four corners in order.</summary>
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            foreach (UIVertex v in verts)
-            {
-                vertices.Add(v.position);
-            }
-        }
+        public void AddUIVertexQuad(UIVertex[] verts) => vertices.AddRange(verts);
     }
 }
