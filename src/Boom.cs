@@ -138,10 +138,10 @@ public class Boom : MonoBehaviour {
                     }
                     break;
             }
-            // Every fire starts fading, including ones not lit.
+            // Only the lit fires start fading.
             foreach (Animator anim in fires)
             {
-                anim.GetComponent<FadeOut>().StartFade = true;
+                anim.GetComponent<FadeOut>().StartFade = anim.GetComponent<SpriteRenderer>().enabled;
             }
         }
     }

@@ -17,6 +17,7 @@ public class CameraScript : MonoBehaviour
         startrotation = transform.rotation;
         // Begins at the negative edge of the allowed swing.
         transform.Rotate(new Vector3(0, -maxrotation, 0));
+        PreviousRotations[0] = PreviousRotations[1] = transform.rotation;
     }
 	
 	// Update is called once per frame

@@ -38,7 +38,7 @@ public class ChangeSpriteEffect : MonoBehaviour {
         //Create new object with new sprite.
         GameObject g = new GameObject("BoomChangeSprite");
         g.transform.parent = this.transform;
-        g.transform.localScale = this.transform.localScale;
+        g.transform.localScale = Vector3.one;
         // The copy sits a hair closer in z so it draws over the original while both are visible.
         g.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z - 0.000001f);
         g.AddComponent<SpriteRenderer>().sprite = spr;

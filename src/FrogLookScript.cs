@@ -38,9 +38,8 @@ public class FrogLookScript : MonoBehaviour {
             {
             GetComponent<SpriteRenderer>().sprite = LinksMiddenRechts[2];
         }
-        // This check runs last, so a touch right of the middle band but below the frog still shows
-        // the middle sprite.
-        if ((TouchPos.x >= OwnXPos - middlemargin) && (TouchPos.y < OwnYpos))
+        // This check runs last, so a touch in the middle band below the frog shows the middle sprite.
+        if ((TouchPos.x >= OwnXPos - middlemargin) && (TouchPos.x <= OwnXPos + middlemargin) && (TouchPos.y < OwnYpos))
         {
             GetComponent<SpriteRenderer>().sprite = LinksMiddenRechts[1];
         }

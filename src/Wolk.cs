@@ -161,6 +161,7 @@ public class Wolk : MonoBehaviour {
     IEnumerator BlikseminslagBoom()
     {
         BoomLightning.enabled = true;
+        BoomLightning.color = new Color(BoomLightning.color.r, BoomLightning.color.g, BoomLightning.color.b, 1);
         yield return new WaitForSeconds(BoomLightningstandtime);
         BoomLightning.GetComponent<FadeOut>().StartFade = true;
     }

@@ -215,4 +215,23 @@ public class RuleTests
         Type("drag BloemenNode N2 N3 BloemenNode", "wait 4");
         Assert.Equal("tutorial1", SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void Reactions_LitFiresOnly_EveryBoltOpaque_CopyAtScaleOne_CameraStaysInItsSwing_FrogRightBelow()
+    {
+        Load("scene1");
+        Type("drag BoomNode WolkNode N8 BoomNode", "wait 0.4");
+        Assert.True(Sprite("Vuur0").enabled);
+        Assert.False(Sprite("Vuur1").enabled || Sprite("Vuur2").enabled);
+        Type("wait 2", "drag BoomNode WolkNode N4 BoomNode");
+        Assert.True(Sprite("BoomBliksem").enabled && Sprite("BoomBliksem").color.a == 1);
+        Load("scene1");
+        Type("drag BoomNode ZonNode N4 BoomNode", "drag BoomNode N3 N2 BoomNode", "wait 0.5");
+        Assert.Equal(Vector3.one.ToString(), Find("BoomChangeSprite").transform.localScale.ToString());
+        Type(FormattableString.Invariant($"wait {(1.6 - Time.time % 1) % 1}"), "load scene1", "wait 0.0333");
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, Find("Main Camera").transform.rotation), 0.29f, 0.3001f);
+        Type("down 700 20");
+        Assert.Equal("KikkerRechts", Sprite("Kikker").sprite.name);
+        Type("up 700 20");
+    }
 }
