@@ -61,7 +61,7 @@ public class Boom : MonoBehaviour {
                     break;
                 case 2:
                 case 3:
-                    GetComponent<ChangeSpriteEffect>().ChangeSprite(HerfstBoom);
+                    GetComponent<ChangeSpriteEffect>().ChangeSprite(GevallenBoom);
                     GetComponent<Animator>().SetBool("herfst", true);
                     Fell = true;
                     break;

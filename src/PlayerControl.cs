@@ -139,8 +139,8 @@ public class PlayerControl : MonoBehaviour
 
                         if (Mathf.Abs(angle - 180) < Control.GetSingle().BacktrackSensitivity)
                         {
-                            BackTrackReset();
                             LeftNode(ConnectedNodes[ConnectedNodes.Count-1]);
+                            BackTrackReset();
                         }
                     }
                 }

@@ -32,7 +32,7 @@ public class Wolk : MonoBehaviour {
         Control.GetSingle().theEvents.OnlyWolk += HandleOnly;
         Control.GetSingle().theEvents.WolkVissen += Wolkvissen;
         Control.GetSingle().theEvents.WolkZon += Wolkzon;
-        Control.GetSingle().theEvents.BoomWolk += Wolkzonboom;
+        Control.GetSingle().theEvents.BoomWolk += Wolkboom;
         Control.GetSingle().theEvents.WolkBloemen += Wolkbloemen;
         Control.GetSingle().theEvents.BoomZonWolk += Wolkzonboom;
         Control.GetSingle().theEvents.BoomVissenWolk += Wolkvissenboom;

@@ -41,6 +41,8 @@ public class JobTests
         Assert.True(Linked("BoomNode", "N3"));
         Assert.False(Linked("N3", "N4"));
         Assert.Equal("NodeNeutral", Get<Renderer>("N4").material.name);
+        Type("down 640 360", "move 640 200", "move 640 60", "move 615 360", "move 590 660", "move 591 645", "move 590 660", "up 590 660");
+        Assert.False(Linked("N3", "N4"));
     }
 
     [Fact]
@@ -90,11 +92,11 @@ public class JobTests
         Assert.Equal(-10f, tree.position.x, 3);
         Type("drag BoomNode VissenNode N3 BoomNode", "wait 2");
         Assert.True(tree.GetComponent<Animator>().GetBool("herfst"));
-        Assert.Equal("HerfstBoom", tree.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("GevallenBoom", tree.GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
-    public void Wolk_GrowsClouds_ThenStormsWithTheTree()
+    public void Wolk_GrowsClouds_StrikesTheTree_ThenStormsWithTheSun()
     {
         Load("scene1");
         Type("drag WolkNode N2 N4 WolkNode", "wait 2");
@@ -104,8 +106,10 @@ public class JobTests
         Assert.Equal("BewolkteLucht", Sprite("Lucht").sprite.name);
         Assert.True(Volume("AmbientSoundBasedonClouds1") > 0.9f);
         Type("drag BoomNode WolkNode N3 BoomNode", "wait 0.1");
-        Assert.Equal(Wolk.lucht.storm, cloud.Luchtstate);
+        Assert.Equal(Wolk.lucht.bewolkt, cloud.Luchtstate);
         Assert.True(Sprite("BoomBliksem").enabled);
+        Type("drag BoomNode ZonNode WolkNode BoomNode", "wait 0.1");
+        Assert.Equal(Wolk.lucht.storm, cloud.Luchtstate);
         Type("drag WolkNode BloemenNode N2", "wait 0.1");
         Assert.Equal(2, Enumerable.Range(0, 4).Count(i => Get<ParticleSystem>("Bloemblaadjes" + i).isPlaying));
     }
