@@ -103,7 +103,7 @@ public class Audio : MonoBehaviour {
 
             // The last music band also includes its upper bound, so the clamped maximum still
             // plays. With limits {0,1,2,3} and happiness 3, clip 2 plays.
-            if (happiness >= happylimits[i] && happiness <= happylimits[i + 1] && i == (Loops.Count - 1))
+            if (happiness >= happylimits[i] && happiness <= happylimits[i + 1] && i == (happylimits.Length - 2))
             {
                 prefoundPlayer = true;
             }

@@ -115,8 +115,9 @@ public class NodeGraphic : MonoBehaviour {
         // The highlight always fades back to opaque white, not to any earlier tint.
         startcolor = new Color(1,1,1,1);
         movingup = 1;
-        // Another call during a highlight starts a second coroutine that shares time and movingup.
+        // Another call during a highlight stops the running one, so only one advances time.
         timesLight++;
+        StopCoroutine("HighLight");
         StartCoroutine("HighLight");
     }
 

@@ -26,6 +26,8 @@ public class Win : MonoBehaviour
             Control.GetSingle().theEvents.usedBloemen)
             {
                 StartCoroutine("Transition");
+                // Update stops here so the transition starts once; the coroutine runs on.
+                enabled = false;
             }
         }
         if (CurrentLevel == levels.tutorial3)
@@ -33,6 +35,7 @@ public class Win : MonoBehaviour
             if (Bloemtut.allintensitiesreached && Control.GetSingle().theNodeManager.NodesWithAConnection() >= MinimumNodesWithConnection && Control.GetSingle().theEvents.usedBloemen)
             {
                 StartCoroutine("Transition");
+                enabled = false;
             }
         }
         if (CurrentLevel == levels.main)

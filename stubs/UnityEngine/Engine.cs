@@ -115,7 +115,7 @@ namespace UnityEngine
         {
             foreach (Coroutine c in routines.ToList())
             {
-                if (c.owner.destroyed)
+                if (c.owner.destroyed || !routines.Contains(c))
                 {
                     routines.Remove(c);
                 }

@@ -183,8 +183,13 @@ namespace UnityEngine
         {
             MethodInfo method = Engine.FindMethod(GetType(), methodName);
             object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
-            return StartCoroutine((IEnumerator)method.Invoke(this, args));
+            Coroutine c = StartCoroutine((IEnumerator)method.Invoke(this, args));
+            c.method = methodName;
+            return c;
         }
+
+        /// <summary>Stops every coroutine of this behaviour started by that method name.</summary>
+        public void StopCoroutine(string methodName) => Engine.routines.RemoveAll(c => c.owner == this && c.method == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -208,6 +213,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string method;
         internal int readyFrame;
         internal double wakeAt;
         internal bool endOfFrame;
