@@ -20,10 +20,11 @@ public class PlayerControl : MonoBehaviour
     bool RaycastHit;
 
     /// <summary>
-    /// BackTrackReset sets this and LeftNode clears it. While it is set, a hit node is not
-    /// appended.
+    /// BackTrackReset sets this and LeftNode clears it. While it is set, the node that
+    /// BackTrackReset removed (backtrackedNode) is not appended again.
     /// </summary>
     bool specialBacktrack;
+    Node backtrackedNode;
 
     public delegate void DragEnded();
     public DragEnded DragEnd;
@@ -88,7 +89,7 @@ public class PlayerControl : MonoBehaviour
 
                     // A node is appended only if it differs from the last one, so hovering doesn't
                     // duplicate it but returning to an earlier node does.
-                    if (ConnectedNodes[ConnectedNodes.Count - 1] != theNode && !specialBacktrack)
+                    if (ConnectedNodes[ConnectedNodes.Count - 1] != theNode && !(specialBacktrack && theNode == backtrackedNode))
                     {
                         theNode.Activate(true);
                         ConnectedNodes.Add(theNode);
@@ -220,6 +221,7 @@ public class PlayerControl : MonoBehaviour
                 ConnectedNodes[ConnectedNodes.Count - 1].Activate(false);
             }
 
+            backtrackedNode = ConnectedNodes[ConnectedNodes.Count - 1];
             ConnectedNodes.RemoveAt(ConnectedNodes.Count - 1);
             if(dragLine)
             {

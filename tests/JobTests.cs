@@ -43,6 +43,8 @@ public class JobTests
         Assert.Equal("NodeNeutral", Get<Renderer>("N4").material.name);
         Type("down 640 360", "move 640 200", "move 640 60", "move 615 360", "move 590 660", "move 591 645", "move 590 660", "up 590 660");
         Assert.False(Linked("N3", "N4"));
+        Type("down 140 110", "move 165 260", "move 190 410", "move 190 525", "move 190 640", "move 190 625", "move 315 600", "move 440 560", "up 440 560");
+        Assert.True(Linked("N1", "ZonNode"));
     }
 
     [Fact]
