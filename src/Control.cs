@@ -110,7 +110,7 @@ public class Control : MonoBehaviour {
         }
 
         // An empty array divides 0 by 0 and returns NaN components.
-        float number = (float) v3s.Length;
+        float number = v3s.Length;
         
         vec = new Vector3(vec.x/number, vec.y/number, vec.z/number);
 
