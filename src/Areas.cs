@@ -108,25 +108,25 @@ public class Areas : MonoBehaviour {
                 float Size = Mathf.Abs(Control.CalcAreaConvexIrregularPolygon(arr));
                 Debug.Log("size: " + Size);
                 AllAreas.Add(area);
-                int intensityy = 0;
+                int intensity = 0;
                 // Below the first limit gives 1, from the first to the second gives 2, and at or
                 // above the second gives 3; a size equal to the second limit ends as 3 because the
                 // last check runs after.
                 if (Size < Control.GetSingle().intensitylimits[0])
                 {
-                    intensityy = 1;
+                    intensity = 1;
                 }
                 if (Size >= Control.GetSingle().intensitylimits[0] && Size <= Control.GetSingle().intensitylimits[1])
                 {
-                    intensityy = 2;
+                    intensity = 2;
                 }
                 if(Size >= Control.GetSingle().intensitylimits[1])
                 {
-                    intensityy = 3;
+                    intensity = 3;
                 }
                 if(newArea != null)
                 {
-                    newArea(area, intensityy);
+                    newArea(area, intensity);
                 }
             }
                 

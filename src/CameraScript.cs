@@ -24,13 +24,13 @@ public class CameraScript : MonoBehaviour
 	void Update () 
 	{
         // Adds a sine-shaped yaw step each frame, with a cycle of `period` seconds of game time.
-        Quaternion tempvar = transform.rotation*Quaternion.Euler(new Vector3(0, power * Mathf.Sin(2 * Mathf.PI / period * Time.time), 0));
+        Quaternion nextrotation = transform.rotation*Quaternion.Euler(new Vector3(0, power * Mathf.Sin(2 * Mathf.PI / period * Time.time), 0));
         PreviousRotations[1] = PreviousRotations[0];
         PreviousRotations[0] = transform.rotation;
 
-        if (Quaternion.Angle(startrotation, tempvar) < maxrotation)
+        if (Quaternion.Angle(startrotation, nextrotation) < maxrotation)
         {
-            transform.rotation = tempvar;
+            transform.rotation = nextrotation;
         }
         else
         {
